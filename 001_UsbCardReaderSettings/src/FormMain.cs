@@ -29,9 +29,9 @@ internal sealed partial class FormMain : XtraForm
         this.lookUpEditBaudRate.Properties.DataSource = this.SetupLookupDataSource<EBaud>();
         this.lookUpEditMfCardSettings.Properties.DataSource = this.SetupLookupDataSource<ECardMfMode>();
         this.lookUpEditLightMode.Properties.DataSource = this.SetupLookupDataSource<ELightMode>();
-        // DataHEX is offered for QR output but never for card output.
+        // Wiegand64 is offered for QR output but never for card output.
         this.lookUpEditCardOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>()
-            .Where(it => it.Item2 != EOutputFormat.DataHEX)
+            .Where(it => it.Item2 != EOutputFormat.Wiegand64)
             .ToList();
         this.lookUpEditQrOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>();
 
@@ -144,9 +144,9 @@ internal sealed partial class FormMain : XtraForm
     {
         switch (this.settings.Mode)
         {
-            case Mode.DECEmmi:
-            case Mode.DECFac_Emmi:
-            case Mode.DECEmmi2Card:
+            case Mode.L8inDLast3bytes:
+            case Mode.L00Plus8inDLast3Bytes:
+            case Mode.H2D4PlusH2D4:
                 this.checkEditSeparator.Enabled = true;
                 this.radioGroupDelimiterSymbol.Enabled = this.checkEditSeparator.Checked;
                 break;
@@ -237,7 +237,7 @@ internal sealed partial class FormMain : XtraForm
             this.SetupSeparatorOnUI(this.settings.AddSeparator);
             // These device types have no QR or Wiegand block, so the read stops after the common
             // settings.
-            if (this.settings.Type == DeviceType.None || this.settings.Type == DeviceType.STCE011MF)
+            if (this.settings.Type == DeviceType.STCE011EM || this.settings.Type == DeviceType.STCE011MF)
                 return;
             this.settings.Version = Usb.QrGetVersion();
             var (baud, mfMode, ligthMode, cardFormat, qrFormat, enableCard) = Usb.GetQrSettings();
@@ -245,9 +245,9 @@ internal sealed partial class FormMain : XtraForm
             this.settings.LightMode = ligthMode;
             this.settings.CardOutputFormat = cardFormat;
             this.settings.QrOutputFormat = qrFormat;
-            // After a read, the form never holds MifareCardHPF. It is replaced by MifareCardLPF,
+            // After a read, the form never holds Card14443AB. It is replaced by Card14443A,
             // so the next write sends LPF.
-            this.settings.CardMfMode = mfMode == ECardMfMode.MifareCardHPF ? ECardMfMode.MifareCardLPF : mfMode;
+            this.settings.CardMfMode = mfMode == ECardMfMode.Card14443AB ? ECardMfMode.Card14443A : mfMode;
             this.settings.EnableCard = enableCard;
             var (outFormat, wMode, wDirectory, wSensitivity) = Usb.GetWiegandSettings();
             this.settings.WiegandOutFormat = outFormat;
@@ -276,7 +276,7 @@ internal sealed partial class FormMain : XtraForm
             // radioGroupSelectLang's items changes what is written.
             Usb.SetLang(this.radioGroupSelectLang.SelectedIndex == 0 ? (byte)25 : (byte)0);
             // The same device types as on read skip the QR and Wiegand writes.
-            if (this.settings.Type == DeviceType.None || this.settings.Type == DeviceType.STCE011MF)
+            if (this.settings.Type == DeviceType.STCE011EM || this.settings.Type == DeviceType.STCE011MF)
                 return;
             Usb.SetQrData(this.settings.BaudRate, this.settings.CardMfMode, this.settings.LightMode,
                 this.settings.CardOutputFormat, this.settings.QrOutputFormat, this.settings.EnableCard);
@@ -343,15 +343,15 @@ internal sealed partial class FormMain : XtraForm
     }
 
     /// <summary>
-    /// This must mirror FilterDecMode and FilterHexMode. DECPriorityByKey_D belongs to DEC or HEX
+    /// This must mirror FilterDecMode and FilterHexMode. L13inD belongs to DEC or HEX
     /// depending on Type, and a mismatch selects a group that does not list the mode.
     /// </summary>
     private void SetupFilterOnUI(Mode mode)
     {
         switch (mode)
         {
-            case Mode.DECPriorityByKey_D:
-                if (this.settings.Type == DeviceType.STCE011MF || this.settings.Type == DeviceType.None ||
+            case Mode.L13inD:
+                if (this.settings.Type == DeviceType.STCE011MF || this.settings.Type == DeviceType.STCE011EM ||
                     this.settings.Type == DeviceType.STPR144QEMBK)
                 {
                     this.radioGroupModeFilter.SelectedIndex = (int)EModeGroup.DEC;
@@ -360,65 +360,58 @@ internal sealed partial class FormMain : XtraForm
                 if (this.settings.Type == DeviceType.STPR144QMFBK)
                     this.radioGroupModeFilter.SelectedIndex = (int)EModeGroup.HEX;
                 break;
-            case Mode.NopMode:
-            case Mode.HEX_CE011MF:
-            case Mode.DECPreority:
-            case Mode.HEXPriority_CE011MF:
-            case Mode.DECFac_Emmi:
-            case Mode.DECFac_Emmi_TimeMoment:
-            case Mode.SErverMinetmeRequest:
-            case Mode.HEX3_KeyCode:
-            case Mode.DECEmmi2Card:
-            case Mode.DECPriorityByKey_L:
-            case Mode.DECPriorityByKey:
-            case Mode.DEC3_KeyCode:
-            case Mode.HEXKeyEmul:
-            case Mode.PawwardFac:
-            case Mode.DECEmmi:
+            case Mode.L10inD4bytes:
+            case Mode.L8inDLast3bytes:
+            case Mode.L8inDLast4bytes:
+            case Mode.L8inDLast4bytesSecond:
+            case Mode.L18inD:
+            case Mode.L10inDReverse:
+            case Mode.L00Plus8inDLast3Bytes:
+            case Mode.L5inD:
+            case Mode.H2D4PlusH2D4:
                 this.radioGroupModeFilter.SelectedIndex = (int)EModeGroup.DEC;
                 break;
-            case Mode.DataHEX:
-            case Mode.DataDEC:
-            case Mode.HEXAnyCard:
-            case Mode.HEX_CE021MF:
-            case Mode.HEXPriority:
-            case Mode.HEXPriorityBy3Byte:
+            case Mode.L14inHEX7bytes:
+            case Mode.L14inHEXReverse7bytes:
+            case Mode.L8inHEX:
+            case Mode.L6inHEX:
+            case Mode.L10inHEX:
+            case Mode.L8inHEXReverse:
                 this.radioGroupModeFilter.SelectedIndex = (int)EModeGroup.HEX;
                 break;
         }
     }
 
     /// <summary>
-    /// DECPriorityByKey_D is listed under DEC only for these types. For STPR144QMFBK it appears
+    /// L13inD is listed under DEC only for these types. For STPR144QMFBK it appears
     /// under HEX with a different label.
     /// </summary>
     private Tuple<string, Mode> FilterDecMode(Mode mode) => mode switch
     {
-        Mode.DECPriorityByKey_D when this.settings.Type == DeviceType.STCE011MF ||
-                                     this.settings.Type == DeviceType.None ||
+        Mode.L13inD when this.settings.Type == DeviceType.STCE011MF ||
+                                     this.settings.Type == DeviceType.STCE011EM ||
                                      this.settings.Type == DeviceType.STPR144QEMBK => Tuple.Create(
             Localization.ResourceManager.GetString(mode.ToString()), mode),
-        Mode.NopMode or Mode.HEX_CE011MF or Mode.DECPreority or Mode.HEXPriority_CE011MF or Mode.DECFac_Emmi or
-            Mode.DECFac_Emmi_TimeMoment or Mode.SErverMinetmeRequest or Mode.HEX3_KeyCode or Mode.DECEmmi2Card or
-            Mode.DECPriorityByKey_L or Mode.DECPriorityByKey or Mode.DEC3_KeyCode or Mode.HEXKeyEmul or Mode.PawwardFac
-            or Mode.DECEmmi => Tuple.Create(Localization.ResourceManager.GetString(mode.ToString()), mode),
+        Mode.L10inD4bytes or Mode.L8inDLast3bytes or Mode.L8inDLast4bytes or Mode.L8inDLast4bytesSecond or
+            Mode.L18inD or Mode.L10inDReverse or Mode.L00Plus8inDLast3Bytes or Mode.L5inD
+            or Mode.H2D4PlusH2D4 => Tuple.Create(Localization.ResourceManager.GetString(mode.ToString()), mode),
         _ => Tuple.Create(string.Empty, mode)
     };
 
     /// <summary>
-    /// The when clause covers both DataHEX and DataDEC, so they are offered only for STCE011MF and
+    /// The when clause covers both L14inHEX7bytes and L14inHEXReverse7bytes, so they are offered only for STCE011MF and
     /// STPR144QMFBK.
     /// </summary>
     private Tuple<string, Mode> FilterHexMode(Mode mode) => mode switch
     {
-        Mode.DataHEX or Mode.DataDEC when this.settings.Type == DeviceType.STCE011MF ||
+        Mode.L14inHEX7bytes or Mode.L14inHEXReverse7bytes when this.settings.Type == DeviceType.STCE011MF ||
                                           this.settings.Type == DeviceType.STPR144QMFBK =>
             Tuple.Create(Localization.ResourceManager.GetString(mode.ToString()), mode),
-        Mode.HEXAnyCard or Mode.HEXPriority or Mode.HEXPriorityBy3Byte =>
+        Mode.L8inHEX or Mode.L10inHEX or Mode.L8inHEXReverse =>
             Tuple.Create(Localization.ResourceManager.GetString(mode.ToString()), mode),
-        Mode.DECPriorityByKey_D when this.settings.Type == DeviceType.STPR144QMFBK => Tuple.Create(
+        Mode.L13inD when this.settings.Type == DeviceType.STPR144QMFBK => Tuple.Create(
             Localization.L13inDasL6inHEXLast3bytes, mode),
-        Mode.HEX_CE021MF when this.settings.Type == DeviceType.STCE011MF => Tuple.Create(
+        Mode.L6inHEX when this.settings.Type == DeviceType.STCE011MF => Tuple.Create(
             Localization.L13inDasL6inHEXLast3bytes, mode),
         _ => Tuple.Create(string.Empty, mode)
     };
