@@ -37,7 +37,7 @@ public class UsbTests
             EOutputFormat.Wiegand64, true), Usb.GetQrSettings());
         Assert.Equal((EWiegandOutFormat.HEX, EWiegandMode.MSB, EWiegandDirection.Reverse, EWiegandSensitivity.Low),
             Usb.GetWiegandSettings());
-        Assert.StartsWith("USB reader stand-in", Usb.QrGetVersion());
+        Assert.Equal("USB reader stand-in 1.0", Usb.QrGetVersion());
     }
 
     [Fact]

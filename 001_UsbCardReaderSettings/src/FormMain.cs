@@ -25,21 +25,6 @@ internal sealed partial class FormMain : XtraForm
         this.settings = Static.Deserialize(Settings.Default.LastConfiguration);
         this.radioGroupModeFilter.SelectedIndex = (int)Settings.Default.ModeGroup;
         this.SetupUI();
-        this.lookUpEditDeviceType.Properties.DataSource = this.SetupLookupDataSource<DeviceType>();
-        this.lookUpEditBaudRate.Properties.DataSource = this.SetupLookupDataSource<EBaud>();
-        this.lookUpEditMfCardSettings.Properties.DataSource = this.SetupLookupDataSource<ECardMfMode>();
-        this.lookUpEditLightMode.Properties.DataSource = this.SetupLookupDataSource<ELightMode>();
-        // Wiegand64 is offered for QR output but never for card output.
-        this.lookUpEditCardOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>()
-            .Where(it => it.Item2 != EOutputFormat.Wiegand64)
-            .ToList();
-        this.lookUpEditQrOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>();
-
-        this.lookUpEditWiegandFormat.Properties.DataSource = this.SetupLookupDataSource<EWiegandOutFormat>();
-        this.lookUpEditWiegandMode.Properties.DataSource = this.SetupLookupDataSource<EWiegandMode>();
-        this.lookUpEditWiegandDirection.Properties.DataSource = this.SetupLookupDataSource<EWiegandDirection>();
-        this.lookUpEditWiegandSensitivity.Properties.DataSource = this.SetupLookupDataSource<EWiegandSensitivity>();
-
         this.Subscribes();
         // The initial separator enabling follows the Mode restored from the last configuration.
         this.SetupSeparatorEnabling();
@@ -207,6 +192,21 @@ internal sealed partial class FormMain : XtraForm
         this.layoutControlItemWiegandSensitivity.Text = Localization.WiegandSensitivity;
         // Passing false rebuilds the mode list in the current language but keeps the current Mode.
         this.UpdateUi(false);
+        // The other lists are rebuilt in the current language too; each keeps its chosen value.
+        this.lookUpEditDeviceType.Properties.DataSource = this.SetupLookupDataSource<DeviceType>();
+        this.lookUpEditBaudRate.Properties.DataSource = this.SetupLookupDataSource<EBaud>();
+        this.lookUpEditMfCardSettings.Properties.DataSource = this.SetupLookupDataSource<ECardMfMode>();
+        this.lookUpEditLightMode.Properties.DataSource = this.SetupLookupDataSource<ELightMode>();
+        // Wiegand64 is offered for QR output but never for card output.
+        this.lookUpEditCardOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>()
+            .Where(it => it.Item2 != EOutputFormat.Wiegand64)
+            .ToList();
+        this.lookUpEditQrOutputFormat.Properties.DataSource = this.SetupLookupDataSource<EOutputFormat>();
+
+        this.lookUpEditWiegandFormat.Properties.DataSource = this.SetupLookupDataSource<EWiegandOutFormat>();
+        this.lookUpEditWiegandMode.Properties.DataSource = this.SetupLookupDataSource<EWiegandMode>();
+        this.lookUpEditWiegandDirection.Properties.DataSource = this.SetupLookupDataSource<EWiegandDirection>();
+        this.lookUpEditWiegandSensitivity.Properties.DataSource = this.SetupLookupDataSource<EWiegandSensitivity>();
     }
 
     private void barButtonItemReadSettings_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -245,9 +245,9 @@ internal sealed partial class FormMain : XtraForm
             this.settings.LightMode = ligthMode;
             this.settings.CardOutputFormat = cardFormat;
             this.settings.QrOutputFormat = qrFormat;
-            // After a read, the form never holds Card14443AB. It is replaced by Card14443A,
-            // so the next write sends LPF.
-            this.settings.CardMfMode = mfMode == ECardMfMode.Card14443AB ? ECardMfMode.Card14443A : mfMode;
+            // After a read, the form never holds Card14443AB, nor the 0 of a disabled card, which
+            // XmlSerializer can't store. Both are replaced by Card14443A, so the next write sends it.
+            this.settings.CardMfMode = mfMode is ECardMfMode.Card14443AB or 0 ? ECardMfMode.Card14443A : mfMode;
             this.settings.EnableCard = enableCard;
             var (outFormat, wMode, wDirectory, wSensitivity) = Usb.GetWiegandSettings();
             this.settings.WiegandOutFormat = outFormat;
@@ -319,7 +319,12 @@ internal sealed partial class FormMain : XtraForm
 
     private void radioGroupModeFilter_SelectedIndexChanged(object sender, EventArgs e)
     {
-        this.CreateModesLookupRepository();
+        // A group selected to show the current Mode (at start, after a Read) keeps it; another group
+        // starts at its first entry.
+        var listed = (EModeGroup)this.radioGroupModeFilter.SelectedIndex == EModeGroup.DEC
+            ? this.FilterDecMode(this.settings.Mode)
+            : this.FilterHexMode(this.settings.Mode);
+        this.CreateModesLookupRepository(string.IsNullOrEmpty(listed.Item1));
     }
 
     private void CreateModesLookupRepository(bool reloadMode = true)

@@ -181,7 +181,11 @@ namespace UsbCardReaderSettings
             set => SetProperty(ref qrOutputFormat, value);
         }
 
-        private ECardMfMode cardMfMode;
+        /// <summary>
+        /// Starts at a listed mode: XmlSerializer can't write 0, which ECardMfMode lacks, and the whole
+        /// configuration would go unsaved.
+        /// </summary>
+        private ECardMfMode cardMfMode = ECardMfMode.Card14443A;
 
         public ECardMfMode CardMfMode
         {

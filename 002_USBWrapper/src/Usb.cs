@@ -138,9 +138,9 @@ namespace USBWrapper
         public static string QrGetVersion()
         {
             var result = Write(new byte[] { (byte)Command.GetVersion });
-            // Decodes everything from offset 4 to the end of the 30-byte buffer, including any
-            // trailing zero bytes.
-            return System.Text.Encoding.ASCII.GetString(result.Skip(4).ToArray());
+            // Decodes everything from offset 4 to the end of the 30-byte buffer, less the trailing
+            // zero bytes: XML can't hold them, so a kept configuration with them would not load.
+            return System.Text.Encoding.ASCII.GetString(result.Skip(4).ToArray()).TrimEnd('\0');
         }
 
         public static void QrResetToDefaults()
