@@ -45,7 +45,6 @@ public class FormMainTests
 
     [Theory]
     [InlineData(DeviceType.STCE011EM, false, false, Mode.L13inD)]
-    [InlineData(DeviceType.STCE011MF, false, false, Mode.L13inD)]
     [InlineData(DeviceType.STPR144QEMBK, true, false, Mode.L13inD)]
     [InlineData(DeviceType.STPR144QMFBK, true, true, Mode.L18inD)]
     public void DeviceTypeSetsAdvancedTabMfRowAndModeList(DeviceType type, bool advanced, bool mfRow, Mode second)

@@ -15,7 +15,6 @@ internal static class Window
     {
         var folder = Path.Combine(Path.GetTempPath(), "UsbCardReaderSettings.Tests." + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
     }
 
     /// <summary>

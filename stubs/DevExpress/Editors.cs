@@ -282,9 +282,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class EditorButton
     {
-        public EditorButton(ButtonPredefines kind) => this.Kind = kind;
-
-        public ButtonPredefines Kind { get; }
+        public EditorButton(ButtonPredefines kind) { }
     }
 
     public class LookUpColumnInfo
@@ -293,13 +291,7 @@ namespace DevExpress.XtraEditors.Controls
             string formatString, bool visible, HorzAlignment alignment, Data.ColumnSortOrder sortOrder,
             DefaultBoolean allowSort)
         {
-            this.FieldName = fieldName;
-            this.Caption = caption;
         }
-
-        public string FieldName { get; }
-
-        public string Caption { get; }
     }
 
     public class RadioGroupItem
@@ -312,14 +304,11 @@ namespace DevExpress.XtraEditors.Controls
             this.Value = value;
             this.description = description;
             this.Enabled = enabled;
-            this.Tag = tag;
         }
 
         public object Value { get; }
 
         public bool Enabled { get; }
-
-        public object Tag { get; }
 
         public string Description
         {

@@ -70,9 +70,7 @@ namespace DevExpress.LookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new();
 
-        public string SkinName { get; private set; }
-
-        public void SetSkinStyle(string skinName) => this.SkinName = skinName;
+        public void SetSkinStyle(string skinName) { }
     }
 }
 
