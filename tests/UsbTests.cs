@@ -59,7 +59,7 @@ public class UsbTests
     [Fact]
     public void FrameWhoseChecksumIsZeroIsStillTaken()
     {
-        // len 17 ^ 0x82 ^ mode 0x0E ^ 0 0 0 0 ^ 0 1 0 ^ 0x9C, 0..0 gives a checksum of 0, which Write leaves out.
+        // len 17 ^ 0x82 ^ mode 0x0E ^ 0 0 0 0 ^ 0 1 0 ^ 0x9C, 0..0 gives a checksum of 0, which is still sent.
         var bytes = new byte[] { 0x9C, 0, 0, 0, 0, 0, 0, 0 };
         Usb.SetData(Mode.L8inDLast4bytesSecond, bytes);
 

@@ -66,10 +66,10 @@ namespace USBWrapper
             // XOR over the length byte and the payload. Bytes never exceed 0xFF, so the result
             // fits in one byte.
             var Unknow = fff.Aggregate(0, (seed, value) => seed = seed ^ value);
-            // Zero bytes of the int are dropped, leaving the single checksum byte. Example:
+            // The checksum is always sent as one byte, even when it is zero. Example:
             // payload {80, 00} gives body {02, 80, 00}, checksum 82, frame AA 00 02 80 00 82 BB.
             var sendData = new byte[] { Stx, 0 }.Concat(fff).Concat(
-                    BitConverter.GetBytes(Unknow).Where(item => item != 0)) //0 not needed
+                    new byte[] { (byte)Unknow })
                 .Concat(new byte[] { Etx }).ToArray();
             fixed (byte* ptr = sendData)
             {

@@ -2,7 +2,7 @@
  * Stand-in for the USB card reader and its driver usb.dll: not the vendor's driver.
  * It keeps the reader's settings in memory and answers the frames that USBWrapper's Usb
  * class sends, so the wrapper and the program run without the device.
- * Frame in:  AA 00 len payload[len] checksum BB (checksum = XOR of len and payload, left out when 0).
+ * Frame in:  AA 00 len payload[len] checksum BB (checksum = XOR of len and payload).
  * Reply:     30 bytes, AA 00 len cmd data..., read once by hidReadData; zeros when none waits.
  */
 #include <string.h>
@@ -78,7 +78,7 @@ void hidWriteData(int start, int length, unsigned char *data)
     checksum = (unsigned char)len;
     for (i = 0; i < len && 3 + i < length; i++)
         checksum ^= frame[3 + i];
-    if (checksum == 0 ? length != len + 4 : length != len + 5 || frame[3 + len] != checksum)
+    if (length != len + 5 || frame[3 + len] != checksum)
         return;
     take(frame + 3, len);
 }
