@@ -73,12 +73,12 @@ void hidWriteData(int start, int length, unsigned char *data)
     if (length < 5 || frame[0] != 0xAA || frame[1] != 0 || frame[length - 1] != 0xBB)
         return;
     len = frame[2];
-    if (len < 1)
+    if (len < 1 || length != len + 5)
         return;
     checksum = (unsigned char)len;
-    for (i = 0; i < len && 3 + i < length; i++)
+    for (i = 0; i < len; i++)
         checksum ^= frame[3 + i];
-    if (length != len + 5 || frame[3 + len] != checksum)
+    if (frame[3 + len] != checksum)
         return;
     take(frame + 3, len);
 }
